@@ -4,8 +4,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using ZENTEFEN;
 
-using ZENTEFENBasic;
-using ZENTEFEN_WIN;
 using System.Drawing.Drawing2D;
 using DSBarCode;
 
@@ -42,6 +40,16 @@ namespace GarvoRo
 
         public LibEtichette()
         {
+        }
+
+        /// <summary>
+        /// Coordinate in millimetri con una trasformazione, non con PageUnit: sotto Mono il testo
+        /// non segue PageUnit, mentre misure e disegno seguono la trasformazione ovunque.
+        /// </summary>
+        public static void impostaMillimetri(Graphics g)
+        {
+            g.PageUnit = GraphicsUnit.Pixel;
+            g.ScaleTransform(g.DpiX / 25.4F, g.DpiY / 25.4F);
         }
         /// <summary>
         /// Builds every font field from one label format. It first fits sizes to the label with

@@ -50,7 +50,7 @@ namespace GarvoRo
             if (LicenseData.Load(TipoControlloChiave.Locale).codice_licenza.ToLower().Replace("-", "") == "1234567890")
                 licenza_scaduta = false;
 
-            win_zentefen ufis = new ZENTEFEN.WIN.win_zentefen("www.labs-service.example", 8877);
+            win_zentefen ufis = new ZENTEFEN.WIN.win_zentefen(System.Configuration.ConfigurationManager.AppSettings["server"], int.Parse(System.Configuration.ConfigurationManager.AppSettings["porta"]));
 
 
 
@@ -83,7 +83,7 @@ namespace GarvoRo
 
             try
             {
-                ufis.ConOpen("www.labs-service.example", 8877);
+                ufis.ConOpen(System.Configuration.ConfigurationManager.AppSettings["server"], int.Parse(System.Configuration.ConfigurationManager.AppSettings["porta"]));
                 if (ufis.ControllaVersione("GarvoRo" + (Platform.GetPlatform() == platform.x64 ? "x64" : ""), System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString()))
                 {
                     ufis.ConClose();

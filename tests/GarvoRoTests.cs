@@ -1,0 +1,257 @@
+using System;
+using System.Data.Common;
+using System.Data.SQLite;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GarvoRo;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Cartella dati di prova (LocalApplicationData) per tutti i test di GarvoRo, che girano in serie.
+    /// </summary>
+    public class CartellaGarvoRo
+    {
+        public CartellaGarvoRo()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "garvoro-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dir);
+        }
+
+        public static string PathDb
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GarvoRo"); }
+        }
+
+        public static void DbNuovo()
+        {
+            if (Directory.Exists(PathDb))
+                Directory.Delete(PathDb, true);
+        }
+
+        public static T Trova<T>(Control c, string nome) where T : Control
+        {
+            return (T)c.Controls.Find(nome, true)[0];
+        }
+    }
+
+    [CollectionDefinition("GarvoRo")]
+    public class CollezioneGarvoRo : ICollectionFixture<CartellaGarvoRo>
+    {
+    }
+
+    [Collection("GarvoRo")]
+    public class GarvoRoTests
+    {
+        private static long Conta(Db db, string sql)
+        {
+            DbCommand c = db.db.CreateCommand();
+            c.CommandText = sql;
+            return (long)c.ExecuteScalar();
+        }
+
+        private static void Ingrediente(Form1 f, string nome, string quantita, string um)
+        {
+            CartellaGarvoRo.Trova<ComboBox>(f, "cmbIngrNome").Text = nome;
+            CartellaGarvoRo.Trova<TextBox>(f, "txtIngrQuantita").Text = quantita;
+            CartellaGarvoRo.Trova<ComboBox>(f, "cmbIngrUM").Text = um;
+            CartellaGarvoRo.Trova<Button>(f, "btnIngrAggiungi").PerformClick();
+        }
+
+        [Fact]
+        public void Registro_NuovaModificaElimina()
+        {
+            CartellaGarvoRo.DbNuovo();
+            Form1 f = new Form1();
+            f.Show();
+            CartellaGarvoRo.Trova<Button>(f, "btnNuovo").PerformClick();
+            CartellaGarvoRo.Trova<TextBox>(f, "txtNome").Text = "Pomata rossore";
+            CartellaGarvoRo.Trova<TextBox>(f, "txtBarcode").Text = "123456789";
+            CartellaGarvoRo.Trova<TextBox>(f, "txtCostoSostanze").Text = (1.5).ToString();
+            CartellaGarvoRo.Trova<TextBox>(f, "txtCostoOnorari").Text = "2";
+            CartellaGarvoRo.Trova<CheckBox>(f, "chkUsoEsterno").Checked = true;
+            CartellaGarvoRo.Trova<ComboBox>(f, "cmbImmagine").SelectedIndex = 0;
+            Ingrediente(f, "Acido salicilico", "10", "g");
+            Ingrediente(f, "Vaselina bianca", "90", "g");
+            CartellaGarvoRo.Trova<Button>(f, "btnSalva").PerformClick();
+
+            Prodotto p = f.db.GetAllProducts()[0];
+            Assert.Equal("Pomata rossore", p.generale.nome);
+            Assert.Equal(3.5M, p.generale.totale);
+            Assert.Equal("1", p.generale.uso_esterno);
+            Assert.NotNull(p.generale.img);
+            Assert.Equal(new[] { "Acido salicilico", "Vaselina bianca" }, p.ingredienti.ConvertAll(i => i.nome).ToArray());
+            Assert.Contains("Pomata rossore", CartellaGarvoRo.Trova<ListBox>(f, "lstProdotti").Items.Cast<string>());
+
+            // modifica: un ingrediente aggiunto e uno tolto
+            ListView lv = CartellaGarvoRo.Trova<ListView>(f, "lvIngredienti");
+            lv.Items[0].Selected = true;
+            CartellaGarvoRo.Trova<Button>(f, "btnIngrRimuovi").PerformClick();
+            Ingrediente(f, "Acido borico", "1", "g");
+            CartellaGarvoRo.Trova<TextBox>(f, "txtMedico").Text = "Dott. Rossi";
+            CartellaGarvoRo.Trova<Button>(f, "btnSalva").PerformClick();
+
+            p = f.db.GetAllProducts()[0];
+            Assert.Equal("Dott. Rossi", p.generale.medico);
+            Assert.Equal(new[] { "Vaselina bianca", "Acido borico" }, p.ingredienti.ConvertAll(i => i.nome).ToArray());
+            Assert.Equal(2L, Conta(f.db, "SELECT COUNT(*) FROM Ingrediente"));
+
+            f.eliminaProdotto();
+            Assert.Empty(f.db.GetAllProducts());
+            Assert.Equal(0L, Conta(f.db, "SELECT COUNT(*) FROM Ingrediente"));
+        }
+
+        [Fact]
+        public void Stampa_TreCopieSuDuePagine()
+        {
+            CartellaGarvoRo.DbNuovo();
+            Form1 f = new Form1();
+            Etichetta et = new Etichetta("fake");
+            et.Nome = "Due per pagina";
+            et.height = 130;
+            et.dimensione = "0,80";
+            f.db.NewEtichetta(et);
+            f.Dispose();
+            f = new Form1();
+            f.Show();
+            CartellaGarvoRo.Trova<Button>(f, "btnNuovo").PerformClick();
+            CartellaGarvoRo.Trova<TextBox>(f, "txtNome").Text = "Sciroppo";
+            CartellaGarvoRo.Trova<TextBox>(f, "txtCostoSostanze").Text = "10";
+            CartellaGarvoRo.Trova<ComboBox>(f, "cmbEtichetta").SelectedItem = "Due per pagina";
+            CartellaGarvoRo.Trova<Button>(f, "btnSalva").PerformClick();
+            CartellaGarvoRo.Trova<NumericUpDown>(f, "numCopie").Value = 3;
+
+            FormPreviewLabs anteprima = null;
+            Application.Idle += (s, e) =>
+            {
+                // la finestra dell'anteprima e' aperta: pagine contate, poi stampa sul PDF
+                if (anteprima != null || !(Form.ActiveForm is FormPreviewLabs))
+                    return;
+                anteprima = (FormPreviewLabs)Form.ActiveForm;
+                anteprima.Pd.PrinterSettings.PrinterName = "PDF";
+                Assert.Equal(2, anteprima.noOfPages);
+                anteprima.Pd.Print();
+                anteprima.Close();
+            };
+            CartellaGarvoRo.Trova<Button>(f, "btnStampa").PerformClick();
+
+            Assert.NotNull(anteprima);
+            Assert.Equal(3M, f.db.GetAllProducts()[0].generale.num_stampate);
+        }
+
+        [Fact]
+        public void Password_Regole()
+        {
+            CartellaGarvoRo.DbNuovo();
+            Db db = new Db(CartellaGarvoRo.PathDb);
+            Assert.Equal(3, db.check_password(""));
+            db.UpdatePassword("Segreta");
+            Assert.Equal(0, db.check_password("SEGRETA"));
+            Assert.Equal(1, db.check_password("altra"));
+            Utente u = db.GetUtenteById(1);
+            u.data_impostazione = DateTime.Now.AddDays(-91).ToBinary().ToString();
+            db.UpdateUser(u);
+            Assert.Equal(2, db.check_password("Segreta"));
+        }
+
+        [Fact]
+        public void Db_AggiornamentoDallaVersione7()
+        {
+            // copia di un archivio nuovo riportata alla versione 7
+            CartellaGarvoRo.DbNuovo();
+            new Db(CartellaGarvoRo.PathDb);
+            string dir7 = CartellaGarvoRo.PathDb + "7";
+            Directory.CreateDirectory(dir7);
+            File.Copy(Path.Combine(CartellaGarvoRo.PathDb, "garvoro.db"), Path.Combine(dir7, "garvoro.db"), true);
+            using (SQLiteConnection cn = new SQLiteConnection("Data Source=" + Path.Combine(dir7, "garvoro.db")))
+            {
+                cn.Open();
+                new SQLiteCommand("UPDATE Conf SET versione = 7", cn).ExecuteNonQuery();
+            }
+
+            Db db = new Db(dir7);
+            Assert.Equal(8M, db.GetConfById(1).versione);
+            Assert.True(File.Exists(Path.Combine(dir7, "garvoro.db7")));
+            Assert.Equal(1L, Conta(db, "SELECT COUNT(*) FROM sqlite_master WHERE name = 'idx_ingr_generale_id'"));
+        }
+
+        private static Bitmap Disegna(tiplogieEtichette tipo, DatiProdottiEtichette dpe)
+        {
+            FormatoEtichetta fe = new FormatoEtichetta("prova");
+            fe.tipo_etichetta = tipo;
+            fe.szFormato = new SizeF(60, 30);
+            Bitmap b = new Bitmap(400, 200);
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                g.Clear(Color.Gray);
+                LibEtichette.impostaMillimetri(g);
+                new LibEtichette().stampaEtichetta(fe, dpe, g, new PointF(5, 5), fe.szFormato, new coloreEtichetta(), false);
+            }
+            return b;
+        }
+
+        /// <summary>
+        /// Punti del colore indicato, a meno della sfumatura dei bordi del testo
+        /// </summary>
+        private static int Conta(Bitmap b, Color c)
+        {
+            int n = 0;
+            for (int x = 0; x < b.Width; x++)
+                for (int y = 0; y < b.Height; y++)
+                {
+                    Color p = b.GetPixel(x, y);
+                    if (Math.Abs(p.R - c.R) + Math.Abs(p.G - c.G) + Math.Abs(p.B - c.B) < 60)
+                        n++;
+                }
+            return n;
+        }
+
+        [Fact]
+        public void LibEtichette_NormaleAllungataFrase()
+        {
+            foreach (tiplogieEtichette tipo in new[] { tiplogieEtichette.Normale, tiplogieEtichette.Allungata })
+            {
+                Bitmap b = Disegna(tipo, new DatiProdottiEtichette());
+                // sfondo bianco sull'etichetta, prezzo rosso, descrizione blu; fuori resta grigio
+                Assert.True(Conta(b, Color.White) > 0, tipo.ToString());
+                Assert.True(Conta(b, Color.Red) > 0, tipo.ToString());
+                Assert.True(Conta(b, Color.Blue) > 0, tipo.ToString());
+                Assert.Equal(Color.Gray.ToArgb(), b.GetPixel(399, 199).ToArgb());
+            }
+
+            DatiProdottiEtichette frase = new DatiProdottiEtichette();
+            frase.Personale = true;
+            frase.minsan = "";
+            frase.prezzoNazionale = frase.prezzoVendita = "Offerta del mese";
+            Assert.True(frase.isFrase());
+            Bitmap bf = Disegna(tiplogieEtichette.Allungata, frase);
+            // la frase occupa l'etichetta, senza prezzo
+            Assert.True(Conta(bf, Color.Blue) > 0);
+            Assert.Equal(0, Conta(bf, Color.Red));
+        }
+
+        [Fact]
+        public void DatiProdottiEtichette_PrezzoEArray()
+        {
+            DatiProdottiEtichette d = new DatiProdottiEtichette();
+            Assert.Equal(d.prezzoVendita, d.prezzo);
+            d.prezzoVendita = "0";
+            Assert.Equal(d.prezzoNazionale, d.prezzo);
+            d.prezzoVendita = "n.d.";
+            Assert.Equal(d.prezzoNazionale, d.prezzo);
+
+            d.prezzoVendita = "70,00";
+            d.descrizioneUser = "Mia descrizione";
+            Assert.Equal(new[] { "123456789", "~Mia descrizione", "123456789", "", "100,00", "70,00", "10,00", "KG", "1", "" }, d.array);
+            d.Personale = true;
+            d.numCopy = 2;
+            Assert.Equal("~123456789", d.array[2]);
+            Assert.Equal("~2", d.array[8]);
+        }
+    }
+}

@@ -29,7 +29,7 @@ namespace Tests
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.Clear(Color.White);
-                g.PageUnit = GraphicsUnit.Millimeter;
+                LibEtichette.impostaMillimetri(g);
                 new LibEtichette().stampaEtichetta(formato, dati, g, punto, formato.szFormato, new coloreEtichetta(true), false);
             }
 

@@ -38,6 +38,23 @@ namespace Tests
         {
             return (T)c.Controls.Find(nome, true)[0];
         }
+
+        /// <summary>
+        /// Alla prossima finestra modale che si apre esegue la risposta (come farebbe l'utente)
+        /// </summary>
+        public static void Rispondi(Action<Form> risposta)
+        {
+            int aperte = Application.OpenForms.Count;
+            EventHandler h = null;
+            h = (s, e) =>
+            {
+                if (Application.OpenForms.Count <= aperte)
+                    return;
+                Application.Idle -= h;
+                risposta(Application.OpenForms[Application.OpenForms.Count - 1]);
+            };
+            Application.Idle += h;
+        }
     }
 
     [CollectionDefinition("GarvoRo")]
@@ -252,6 +269,111 @@ namespace Tests
             d.numCopy = 2;
             Assert.Equal("~123456789", d.array[2]);
             Assert.Equal("~2", d.array[8]);
+        }
+    
+        [Fact]
+        public void Formati_ModificaNuovoElimina()
+        {
+            CartellaGarvoRo.DbNuovo();
+            Db db = new Db(CartellaGarvoRo.PathDb);
+            FormFormati ff = new FormFormati(db);
+            ff.Show();
+            ListBox lst = CartellaGarvoRo.Trova<ListBox>(ff, "lstFormati");
+            lst.SelectedItem = "Dymo 11354";
+            long id = db.GetAllEtichetta().Find(et => et.Nome == "Dymo 11354").id;
+            CartellaGarvoRo.Trova<TextBox>(ff, "txtWidth").Text = (52.5F).ToString();
+            CartellaGarvoRo.Trova<TextBox>(ff, "txtDimensione").Text = "0,80";
+            CartellaGarvoRo.Trova<Button>(ff, "btnSalva").PerformClick();
+            Assert.Equal(52.5F, db.GetEtichettaById(id).width);
+            Assert.Equal("0,80", db.GetEtichettaById(id).dimensione);
+
+            CartellaGarvoRo.Trova<Button>(ff, "btnNuovo").PerformClick();
+            CartellaGarvoRo.Trova<TextBox>(ff, "txtNome").Text = "Mia";
+            CartellaGarvoRo.Trova<Button>(ff, "btnSalva").PerformClick();
+            Assert.Equal("Mia", (string)lst.SelectedItem);
+            Assert.Contains(db.GetAllEtichetta(), et => et.Nome == "Mia" && et.width == 45);
+
+            CartellaGarvoRo.Rispondi(m => m.DialogResult = DialogResult.Yes);
+            CartellaGarvoRo.Trova<Button>(ff, "btnElimina").PerformClick();
+            Assert.DoesNotContain(db.GetAllEtichetta(), et => et.Nome == "Mia");
+            Assert.DoesNotContain("Mia", lst.Items.Cast<string>());
+        }
+
+        [Fact]
+        public void Impostazioni_ApplicateAllaStampa()
+        {
+            CartellaGarvoRo.DbNuovo();
+            Form1 f = new Form1();
+            FormImpostazioni fi = new FormImpostazioni(f.db);
+            fi.Show();
+            CartellaGarvoRo.Trova<CheckBox>(fi, "chkBordo").Checked = true;
+            CartellaGarvoRo.Trova<CheckBox>(fi, "chkBiancoNero").Checked = true;
+            CartellaGarvoRo.Trova<Button>(fi, "btnOk").PerformClick();
+            Conf c = f.db.GetConfById(1);
+            Assert.Equal(new[] { "1", "0", "1" }, new[] { c.bordo, c.ritaglio, c.wb });
+
+            // etichetta in bianco e nero con la cornice
+            coloreEtichetta ce = f.coloriStampa();
+            FormatoEtichetta fe = new FormatoEtichetta("prova");
+            Bitmap b = new Bitmap(300, 150);
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                g.Clear(Color.Gray);
+                LibEtichette.impostaMillimetri(g);
+                new LibEtichette().stampaEtichetta(fe, new DatiProdottiEtichette(), g, new PointF(5, 5), fe.szFormato, ce, false);
+            }
+            Assert.Equal(0, Conta(b, Color.Red) + Conta(b, Color.Blue));
+            Assert.True(Conta(b, Color.Black) > 0);
+            // cornice sul bordo alto dell'etichetta (5 mm, 19 punti)
+            Assert.Contains(Enumerable.Range(17, 5), y => b.GetPixel(100, y).GetBrightness() < 0.3F);
+        }
+
+        [Fact]
+        public void Colori_SchemaNuovoSalvatoEUltimoNonEliminabile()
+        {
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZENTEFENColoriEtichetteCfg.xml"));
+            FormEtichColori fc = new FormEtichColori(new coloreEtichetta(true), true);
+            fc.Show();
+            ComboBox cmb = CartellaGarvoRo.Trova<ComboBox>(fc, "cmbSchemi");
+
+            // l'unico schema non si elimina
+            string avviso = null;
+            CartellaGarvoRo.Rispondi(m => { avviso = m.Text; m.Close(); });
+            CartellaGarvoRo.Trova<Button>(fc, "btnElimina").PerformClick();
+            Assert.Equal("Impossibile eliminare", avviso);
+            Assert.Equal(1, cmb.Items.Count);
+
+            CartellaGarvoRo.Rispondi(m =>
+            {
+                ((ZENTEFEN.WIN.FormInputBox)m).txtNome.Text = "Verde";
+                m.DialogResult = DialogResult.OK;
+            });
+            CartellaGarvoRo.Trova<Button>(fc, "btnNuovo").PerformClick();
+            Assert.Equal("Verde", (string)cmb.SelectedItem);
+            fc.CurrentSchema[elemEtich.prezzo] = Color.Green;
+            CartellaGarvoRo.Trova<CheckBox>(fc, "chkBordo").Checked = true;
+            CartellaGarvoRo.Trova<Button>(fc, "btnOk").PerformClick();
+
+            coloreEtichetta verde = schemiColoriEtich.Load()["Verde"];
+            Assert.Equal(Color.Green.ToArgb(), verde.prezzo.ToArgb());
+            Assert.True(verde.rettangolo);
+            Assert.Equal(2, schemiColoriEtich.Load().Count);
+        }
+
+        [Fact]
+        public void FormatiEtichette_SalvaECarica()
+        {
+            FormatiEtichette fe = new FormatiEtichette();
+            FormatoEtichetta f = fe.Add("Scaffale");
+            f.szFormato = new SizeF(70, 25);
+            f.tipo_etichetta = tiplogieEtichette.BarcodePrezzo;
+            f.fontst_minsan = FontStyle.Italic;
+            fe.Save();
+
+            FormatoEtichetta letto = FormatiEtichette.Load()["Scaffale"];
+            Assert.Equal(new SizeF(70, 25), letto.szFormato);
+            Assert.Equal(tiplogieEtichette.BarcodePrezzo, letto.tipo_etichetta);
+            Assert.Equal(FontStyle.Italic, letto.fontst_minsan);
         }
     }
 }

@@ -25,6 +25,7 @@ namespace GarvoRo
         // stampa
         private LibEtichette le = new LibEtichette();
         private coloreEtichetta colori;
+        private coloreEtichetta coloriPagina;
         private Prodotto prodottoStampa;
         private Etichetta etichettaStampa;
         private int copieStampa;
@@ -36,6 +37,9 @@ namespace GarvoRo
         private System.Windows.Forms.Button btnElimina;
         private System.Windows.Forms.Button btnStampa;
         private System.Windows.Forms.NumericUpDown numCopie;
+        private System.Windows.Forms.Button btnFormati;
+        private System.Windows.Forms.Button btnImpostazioni;
+        private System.Windows.Forms.Button btnColori;
         private System.Windows.Forms.Button btnEsci;
         private System.Windows.Forms.Panel pnlCampi;
         private System.Windows.Forms.Label lblTotali;
@@ -99,6 +103,8 @@ namespace GarvoRo
             btnSalva.Image = Resources.edit;
             btnElimina.Image = Resources.delete;
             btnStampa.Image = Resources.print;
+            btnFormati.Image = Resources.ruler2;
+            btnImpostazioni.Image = Resources.settings;
             btnEsci.Image = Resources.exit;
 
             db = new Db(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\GarvoRo");
@@ -119,6 +125,9 @@ namespace GarvoRo
             this.btnElimina = new System.Windows.Forms.Button();
             this.btnStampa = new System.Windows.Forms.Button();
             this.numCopie = new System.Windows.Forms.NumericUpDown();
+            this.btnFormati = new System.Windows.Forms.Button();
+            this.btnImpostazioni = new System.Windows.Forms.Button();
+            this.btnColori = new System.Windows.Forms.Button();
             this.btnEsci = new System.Windows.Forms.Button();
             this.pnlCampi = new System.Windows.Forms.Panel();
             this.lblTotali = new System.Windows.Forms.Label();
@@ -229,6 +238,32 @@ namespace GarvoRo
             this.numCopie.Name = "numCopie";
             this.numCopie.Size = new System.Drawing.Size(55, 20);
             this.numCopie.Value = new decimal(new int[] { 1, 0, 0, 0 });
+            // 
+            // btnFormati
+            // 
+            this.btnFormati.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btnFormati.Location = new System.Drawing.Point(450, 8);
+            this.btnFormati.Name = "btnFormati";
+            this.btnFormati.Size = new System.Drawing.Size(85, 28);
+            this.btnFormati.Text = "Formati";
+            this.btnFormati.Click += new System.EventHandler(this.btnFormati_Click);
+            // 
+            // btnImpostazioni
+            // 
+            this.btnImpostazioni.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btnImpostazioni.Location = new System.Drawing.Point(541, 8);
+            this.btnImpostazioni.Name = "btnImpostazioni";
+            this.btnImpostazioni.Size = new System.Drawing.Size(85, 28);
+            this.btnImpostazioni.Text = "Stampa...";
+            this.btnImpostazioni.Click += new System.EventHandler(this.btnImpostazioni_Click);
+            // 
+            // btnColori
+            // 
+            this.btnColori.Location = new System.Drawing.Point(632, 8);
+            this.btnColori.Name = "btnColori";
+            this.btnColori.Size = new System.Drawing.Size(85, 28);
+            this.btnColori.Text = "Colori";
+            this.btnColori.Click += new System.EventHandler(this.btnColori_Click);
             // 
             // btnEsci
             // 
@@ -698,6 +733,9 @@ namespace GarvoRo
             this.Controls.Add(this.btnElimina);
             this.Controls.Add(this.btnStampa);
             this.Controls.Add(this.numCopie);
+            this.Controls.Add(this.btnFormati);
+            this.Controls.Add(this.btnImpostazioni);
+            this.Controls.Add(this.btnColori);
             this.Controls.Add(this.btnEsci);
             this.Controls.Add(this.pnlCampi);
             this.Controls.Add(this.lvIngredienti);
@@ -956,6 +994,40 @@ namespace GarvoRo
         }
         #endregion
 
+        #region formati, impostazioni e colori
+        private void btnFormati_Click(object sender, EventArgs e)
+        {
+            new FormFormati(db).ShowDialog();
+            caricaEtichette();
+        }
+
+        private void btnImpostazioni_Click(object sender, EventArgs e)
+        {
+            new FormImpostazioni(db).ShowDialog();
+        }
+
+        private void btnColori_Click(object sender, EventArgs e)
+        {
+            FormEtichColori fc = new FormEtichColori(colori, true);
+            if (fc.ShowDialog() == DialogResult.OK)
+                colori = fc.CurrentSchema;
+        }
+
+        /// <summary>
+        /// Colori di stampa: lo schema scelto con le impostazioni di bordo, ritaglio e bianco e nero
+        /// </summary>
+        internal coloreEtichetta coloriStampa()
+        {
+            Conf conf = db.GetConfById(1);
+            coloreEtichetta ce = new coloreEtichetta(colori);
+            if (conf.wb == "1")
+                ce.makeBW();
+            ce.rettangolo |= conf.bordo == "1";
+            ce.tratteggio |= conf.ritaglio == "1";
+            return ce;
+        }
+        #endregion
+
         #region stampa delle etichette
         private void btnStampa_Click(object sender, EventArgs e)
         {
@@ -1016,6 +1088,7 @@ namespace GarvoRo
         {
             stampate = 0;
             le.primaVolta = true;
+            coloriPagina = coloriStampa();
         }
 
         /// <summary>
@@ -1042,7 +1115,7 @@ namespace GarvoRo
                 }
                 if (y + et.height > altezza)
                     return sullaPagina > 0;
-                le.stampaEtichetta(fe, dpe, e.Graphics, new PointF(x, y), fe.szFormato, colori, false);
+                le.stampaEtichetta(fe, dpe, e.Graphics, new PointF(x, y), fe.szFormato, coloriPagina, false);
                 stampate++;
                 sullaPagina++;
                 x += et.width + et.margineOrizzontale;

@@ -1,5 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -10,6 +11,7 @@ using Microsoft.CSharp;
 using Xunit;
 using ZENTEFEN.Utilities;
 using ZENTEFEN.WIN;
+using ZentefenServer;
 
 namespace Tests
 {
@@ -39,6 +41,48 @@ namespace Tests
             Process p = Process.Start(new ProcessStartInfo(par.OutputAssembly, "WinTests.InitLock") { UseShellExecute = false });
             p.WaitForExit();
             Assert.Equal(20, p.ExitCode);
+        }
+
+        [Fact]
+        public void ControllaVersione_ChiedeAlServerLUltimaVersione()
+        {
+            string dati = Path.GetTempFileName();
+            File.WriteAllText(dati, "VERSIONE;GarvoRo;1.2.0.0\n");
+            Server server = new Server(dati);
+            int porta = server.Avvia(0);
+            Timer t = new Timer();
+            t.Interval = 100;
+            try
+            {
+                win_zentefen z = new win_zentefen("127.0.0.1", porta);
+                Assert.True(z.ConOpen("127.0.0.1", porta), z.err_msg);
+
+                // Chiude ogni avviso all'utente appena compare, che altrimenti aspetterebbe un clic.
+                List<string> avvisi = new List<string>();
+                t.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        avvisi.Add(f.Text);
+                        f.Close();
+                    }
+                };
+                t.Start();
+                Assert.True(z.ControllaVersione("GarvoRo", "1.1.0.0"));
+                Assert.Equal(new[] { "Nuova versione" }, avvisi);
+
+                Assert.False(z.ControllaVersione("GarvoRo", "1.2.0.0"));
+                Assert.False(z.ControllaVersione("Sconosciuto", "1.0.0.0"));
+                z.ConClose();
+                Assert.False(z.ControllaVersione("GarvoRo", "1.1.0.0"));
+                Assert.Single(avvisi);
+            }
+            finally
+            {
+                t.Stop();
+                server.Ferma();
+                File.Delete(dati);
+            }
         }
 
         [Fact]

@@ -57,11 +57,13 @@ namespace Tests
                 win_zentefen z = new win_zentefen("127.0.0.1", porta);
                 Assert.True(z.ConOpen("127.0.0.1", porta), z.err_msg);
 
-                // Chiude ogni avviso all'utente appena compare, che altrimenti aspetterebbe un clic.
+                // Chiude ogni avviso all'utente appena compare, che altrimenti aspetterebbe un clic;
+                // le finestre gia' aperte (Mono tiene nascosta quella di stato della stampa) no.
                 List<string> avvisi = new List<string>();
+                List<Form> giaAperte = Application.OpenForms.Cast<Form>().ToList();
                 t.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Except(giaAperte).ToList())
                     {
                         avvisi.Add(f.Text);
                         f.Close();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Drawing;
@@ -8,6 +9,9 @@ using System.Linq;
 using System.Windows.Forms;
 using GarvoRo;
 using Xunit;
+
+// i test di Windows Forms e del disegno non reggono l'esecuzione in parallelo sotto Mono
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
@@ -44,14 +48,15 @@ namespace Tests
         /// </summary>
         public static void Rispondi(Action<Form> risposta)
         {
-            int aperte = Application.OpenForms.Count;
+            List<Form> aperte = Application.OpenForms.Cast<Form>().ToList();
             EventHandler h = null;
             h = (s, e) =>
             {
-                if (Application.OpenForms.Count <= aperte)
+                Form nuova = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !aperte.Contains(f));
+                if (nuova == null)
                     return;
                 Application.Idle -= h;
-                risposta(Application.OpenForms[Application.OpenForms.Count - 1]);
+                risposta(nuova);
             };
             Application.Idle += h;
         }
@@ -130,7 +135,7 @@ namespace Tests
             Form1 f = new Form1();
             Etichetta et = new Etichetta("fake");
             et.Nome = "Due per pagina";
-            et.height = 130;
+            et.height = 150;
             et.dimensione = "0,80";
             f.db.NewEtichetta(et);
             f.Dispose();
@@ -143,21 +148,26 @@ namespace Tests
             CartellaGarvoRo.Trova<Button>(f, "btnSalva").PerformClick();
             CartellaGarvoRo.Trova<NumericUpDown>(f, "numCopie").Value = 3;
 
-            FormPreviewLabs anteprima = null;
-            Application.Idle += (s, e) =>
+            // nell'anteprima: ultima pagina, poi Stampa e Ok nel dialogo di stampa (stampante PDF)
+            string ultima = null;
+            CartellaGarvoRo.Rispondi(anteprima =>
             {
-                // la finestra dell'anteprima e' aperta: pagine contate, poi stampa sul PDF
-                if (anteprima != null || !(Form.ActiveForm is FormPreviewLabs))
-                    return;
-                anteprima = (FormPreviewLabs)Form.ActiveForm;
-                anteprima.Pd.PrinterSettings.PrinterName = "PDF";
-                Assert.Equal(2, anteprima.noOfPages);
-                anteprima.Pd.Print();
+                // come l'utente, si aspetta che l'anteprima abbia disegnato le pagine
+                System.Reflection.FieldInfo pagine = typeof(ZENTEFEN.Utilities.FormPrintPreview).GetField("noOfPages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                for (int i = 0; i < 200 && (int)pagine.GetValue(anteprima) == 0; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                CartellaGarvoRo.Trova<Button>(anteprima, "btnPrintLast").PerformClick();
+                ultima = CartellaGarvoRo.Trova<TextBox>(anteprima, "txtPrintPage").Text;
+                CartellaGarvoRo.Rispondi(dialogo => dialogo.DialogResult = DialogResult.OK);
+                CartellaGarvoRo.Trova<Button>(anteprima, "btnStampaStampa").PerformClick();
                 anteprima.Close();
-            };
+            });
             CartellaGarvoRo.Trova<Button>(f, "btnStampa").PerformClick();
 
-            Assert.NotNull(anteprima);
+            Assert.Equal("2", ultima);
             Assert.Equal(3M, f.db.GetAllProducts()[0].generale.num_stampate);
         }
 

@@ -34,6 +34,12 @@ namespace ZENTEFEN.WIN
         private DateTime scadenza = DateTime.MinValue;
 
         /// <summary>
+        /// Chiave pubblica con cui si verifica la firma del produttore sulla licenza; la chiave
+        /// privata che firma non e' in questo progetto.
+        /// </summary>
+        private const string chiaveProduttore = "<RSAKeyValue><Modulus>o3YyRMVjmbSdUMT4pKttY/4VPJEhFn3ljw8Mbl7hNgSopTs1zm3/SV3KP50kA2qeLz4fCc5jYuaUi7YJdFMPQGiF92wqzen1vL71+ZbAnFlEY/yIZpsUTSNjzcp7TX8I0TpJ4t1mHQcnMnRiD4rjFueGYZMW5e7a92rxIQnJKPn4b8d9u+GfAhFxygEKfgmeLn6FsdFG6Eg4ozrGWjXLRkedVITh+8Kfb15xCB9ixcLG9SzqxGX6H4nooPXzqXzf1a7qkG5D4Lu9KWubctNUmm+A6/DUsVEDD+V94Pn6sLonJxnpHLF7+5V8nHKU54tLfs0zp0/Tsdb0Lg9UZXjC4Q==</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
+
+        /// <summary>
         /// Codice che identifica questa installazione presso il produttore: si ricava dal nome
         /// della macchina.
         /// </summary>
@@ -59,7 +65,8 @@ namespace ZENTEFEN.WIN
 
         /// <summary>
         /// Legge la licenza salvata su questa macchina: un file con il codice di licenza nella
-        /// prima riga e la scadenza (yyyy-MM-dd) nella seconda.
+        /// prima riga, la scadenza (yyyy-MM-dd) nella seconda e nella terza la firma del produttore
+        /// (RSA SHA-256, base64) di "codice;scadenza;CodeToSend". Senza firma valida non c'e' licenza.
         /// </summary>
         /// <param name="tipo">dove si controlla la licenza</param>
         /// <returns>la licenza letta; senza file, codice "" e nessuna scadenza</returns>
@@ -71,12 +78,32 @@ namespace ZENTEFEN.WIN
                 return l;
             string[] righe = File.ReadAllLines(file);
             DateTime dt;
-            if (righe.Length >= 2 && DateTime.TryParseExact(righe[1].Trim(), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out dt))
+            if (righe.Length >= 3 && DateTime.TryParseExact(righe[1].Trim(), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out dt)
+                && firmata(righe[0].Trim() + ";" + righe[1].Trim() + ";" + l.CodeToSend, righe[2].Trim()))
             {
                 l.codice_licenza = righe[0].Trim();
                 l.scadenza = dt;
             }
             return l;
+        }
+
+        /// <summary>
+        /// Verifica la firma del produttore sul testo
+        /// </summary>
+        private static bool firmata(string testo, string firma)
+        {
+            try
+            {
+                using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
+                {
+                    rsa.FromXmlString(chiaveProduttore);
+                    return rsa.VerifyData(Encoding.UTF8.GetBytes(testo), "SHA256", Convert.FromBase64String(firma));
+                }
+            }
+            catch (FormatException)
+            {
+                return false;
+            }
         }
 
         /// <summary>

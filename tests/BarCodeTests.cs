@@ -29,7 +29,7 @@ namespace Tests
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.Clear(Color.White);
-                LibEtichette.impostaMillimetri(g);
+                LibEtichette.impostaMillimetri(g, GraphicsUnit.Pixel, g.DpiX);
                 new LibEtichette().stampaEtichetta(formato, dati, g, punto, formato.szFormato, new coloreEtichetta(true), false);
             }
 

@@ -216,7 +216,7 @@ namespace Tests
             using (Graphics g = Graphics.FromImage(b))
             {
                 g.Clear(Color.Gray);
-                LibEtichette.impostaMillimetri(g);
+                LibEtichette.impostaMillimetri(g, GraphicsUnit.Pixel, g.DpiX);
                 new LibEtichette().stampaEtichetta(fe, dpe, g, new PointF(5, 5), fe.szFormato, new coloreEtichetta(), false);
             }
             return b;
@@ -329,7 +329,7 @@ namespace Tests
             using (Graphics g = Graphics.FromImage(b))
             {
                 g.Clear(Color.Gray);
-                LibEtichette.impostaMillimetri(g);
+                LibEtichette.impostaMillimetri(g, GraphicsUnit.Pixel, g.DpiX);
                 new LibEtichette().stampaEtichetta(fe, new DatiProdottiEtichette(), g, new PointF(5, 5), fe.szFormato, ce, false);
             }
             Assert.Equal(0, Conta(b, Color.Red) + Conta(b, Color.Blue));

@@ -1100,7 +1100,11 @@ namespace GarvoRo
             Etichetta et = etichettaStampa;
             FormatoEtichetta fe = formatoDa(et);
             DatiProdottiEtichette dpe = datiDa(prodottoStampa.generale);
-            LibEtichette.impostaMillimetri(e.Graphics);
+            // l'anteprima disegna su un'immagine in centesimi di pollice, la stampante in punti
+            if (((PrintDocument)sender).PrintController.IsPreview)
+                LibEtichette.impostaMillimetri(e.Graphics, GraphicsUnit.Display, 100F);
+            else
+                LibEtichette.impostaMillimetri(e.Graphics, GraphicsUnit.Point, 72F);
             float larghezza = e.PageBounds.Width * 0.254F;
             float altezza = e.PageBounds.Height * 0.254F;
             float x = et.marginLeft;

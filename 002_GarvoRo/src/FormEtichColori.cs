@@ -471,7 +471,7 @@ namespace GarvoRo
 			// The preview is drawn in millimetres, so label positions and sizes are in physical
 			// units whatever the screen DPI.
 			dpi = e.Graphics.DpiX;
-			LibEtichette.impostaMillimetri(e.Graphics);
+			LibEtichette.impostaMillimetri(e.Graphics, GraphicsUnit.Pixel, e.Graphics.DpiX);
 			le.stampaEtichetta( fe , dpe , e.Graphics , new PointF(0,0) , fe.szFormato , ce, false );
 
 			// Every repaint resets the swatches and checkboxes from ce. Setting Checked here

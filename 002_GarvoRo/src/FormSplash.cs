@@ -86,7 +86,7 @@ namespace GarvoRo
             // 
             // FormSplash
             // 
-            this.ClientSize = new System.Drawing.Size(486, 247);
+            this.ClientSize = new System.Drawing.Size(486, 280);
             this.ControlBox = false;
             this.Controls.Add(this.picLogo);
             this.Controls.Add(this.lblInfo);

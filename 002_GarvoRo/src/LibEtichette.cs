@@ -43,13 +43,14 @@ namespace GarvoRo
         }
 
         /// <summary>
-        /// Coordinate in millimetri con una trasformazione, non con PageUnit: sotto Mono il testo
-        /// non segue PageUnit, mentre misure e disegno seguono la trasformazione ovunque.
+        /// Coordinate in millimetri con una trasformazione dall'unita' in cui la superficie scrive
+        /// il testo (il pixel su immagini e video, il punto sulla stampante), non con la sola
+        /// PageUnit: sotto Mono il testo non la segue, mentre misure e disegno seguono la trasformazione.
         /// </summary>
-        public static void impostaMillimetri(Graphics g)
+        public static void impostaMillimetri(Graphics g, GraphicsUnit unita, float unitaPerPollice)
         {
-            g.PageUnit = GraphicsUnit.Pixel;
-            g.ScaleTransform(g.DpiX / 25.4F, g.DpiY / 25.4F);
+            g.PageUnit = unita;
+            g.ScaleTransform(unitaPerPollice / 25.4F, unitaPerPollice / 25.4F);
         }
         /// <summary>
         /// Builds every font field from one label format. It first fits sizes to the label with

@@ -16,7 +16,6 @@ namespace DSBarCode
         public enum AlignType
         {
             Top,
-            Middle,
             Bottom
         }
 
@@ -125,12 +124,9 @@ namespace DSBarCode
             float altezza = rettangolo.Bottom - y - testa - piede;
             if (altezza > BarCodeHeight)
                 altezza = BarCodeHeight;
-            // lo spazio che avanza resta sopra, sotto o diviso a meta'
-            float avanzo = rettangolo.Bottom - y - testa - piede - altezza;
+            // lo spazio che avanza resta sopra o sotto le barre
             if (VertAlign == AlignType.Bottom)
-                y += avanzo;
-            else if (VertAlign == AlignType.Middle)
-                y += avanzo / 2;
+                y += rettangolo.Bottom - y - testa - piede - altezza;
 
             if (ShowHeader)
                 scriviRiga(g, rettangolo, y, codice, carattere, colore);

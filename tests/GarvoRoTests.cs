@@ -351,7 +351,7 @@ namespace Tests
             CartellaGarvoRo.Rispondi(m => { avviso = m.Text; m.Close(); });
             CartellaGarvoRo.Trova<Button>(fc, "btnElimina").PerformClick();
             Assert.Equal("Impossibile eliminare", avviso);
-            Assert.Equal(1, cmb.Items.Count);
+            Assert.Single(cmb.Items);
 
             CartellaGarvoRo.Rispondi(m =>
             {

@@ -158,6 +158,42 @@ namespace Tests
         }
 
         [Fact]
+        public void Util_DoubleToBytearray_LarghezzaDelCampo()
+        {
+            ConCultura("en-US", () =>
+            {
+                byte[] b = new byte[8];
+                util.double_to_bytearray(12.5, ref b);
+                Assert.Equal("12.5    ", Encoding.ASCII.GetString(b));
+
+                b = new byte[4];
+                util.double_to_bytearray(1234.56, ref b);
+                Assert.Equal("1234", Encoding.ASCII.GetString(b));
+            });
+        }
+
+        [Fact]
+        public void Util_TimestampUnix_OraLegaleEUtc()
+        {
+            // 1 luglio 2024, 12:00 UTC, con l'ora legale di Roma (UTC+2, l'epoca e' a UTC+1)
+            string tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Europe/Rome");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                DateTime locale = util.DateTimeFromUnixTimestamp(1719835200);
+                Assert.Equal(14, locale.Hour);
+                Assert.Equal(1719835200u, util.UnixTimestampFromDateTime(locale));
+                Assert.Equal(1719835200u, util.UnixTimestampFromDateTime(new DateTime(2024, 7, 1, 12, 0, 0, DateTimeKind.Utc)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        [Fact]
         public void RecordArchivio_CaricaModificaScarica()
         {
             // primario, minsan, descrizione, movimentato, nota GU, EAN

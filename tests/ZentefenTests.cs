@@ -79,6 +79,9 @@ namespace Tests
                 Assert.True(z.Cerca(chiave, 0), chiave);
                 Assert.Equal("000103", z.arc.primario);
             }
+            // chiave vuota: indice della descrizione, primo record
+            Assert.True(z.Cerca("", 0));
+            Assert.Equal("000101", z.arc.primario);
         }
 
         [Fact]
@@ -244,6 +247,22 @@ namespace Tests
             zentefen z = server.Collega();
             Assert.False(z.ArcRead(99, 1, z.codice_regione));
             Assert.Equal("Record 99 inesistente", z.err_msg);
+        }
+
+        [Fact]
+        public void ServerCheChiudeLaConnessione_ErroreSenzaAttesaInfinita()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int porta = ((IPEndPoint)l.LocalEndpoint).Port;
+            System.Threading.Tasks.Task<bool> apertura = System.Threading.Tasks.Task.Run(() => new zentefen("127.0.0.1", porta).ConOpen());
+            // il server legge la richiesta e chiude senza rispondere
+            using (Socket s = l.AcceptSocket())
+                s.Receive(new byte[1024]);
+            l.Stop();
+
+            Assert.True(((IAsyncResult)apertura).AsyncWaitHandle.WaitOne(10000), "il client resta in attesa");
+            Assert.IsType<IOException>(apertura.Exception.InnerException);
         }
 
         [Fact]

@@ -177,15 +177,15 @@ namespace ZENTEFEN
         public static void double_to_bytearray(double d, ref byte[] b)
         {
             int len = b.Length;
-            // Zero becomes spaces of the buffer length; other values take the length of their
-            // current-culture text, e.g. 12.5 under it-IT gives the 4 bytes of "12,5".
+            // Zero becomes spaces of the buffer length; other values take their current-culture
+            // text completed or truncated to it, e.g. 12.5 under it-IT in 6 bytes gives "12,5  ".
             if (d == 0)
             {
                 b = System.Text.Encoding.ASCII.GetBytes((new string(' ', len)));
             }
             else
             {
-                b = System.Text.Encoding.ASCII.GetBytes((d.ToString()));
+                string_to_bytearray(d.ToString(), ref b);
             }
         }
 
@@ -261,9 +261,9 @@ namespace ZENTEFEN
 
         public static uint UnixTimestampFromDateTime(DateTime time)
         {
-            // Subtracting the local epoch reads time as local clock time whatever its Kind; the
-            // cast drops fractional seconds.
-            return (uint)((time - UnixEpoch.ToLocalTime()).TotalSeconds);
+            // time is brought to UTC (Local and Unspecified are read as local clock time, with the
+            // offset of their own date); the cast drops fractional seconds.
+            return (uint)((time.ToUniversalTime() - UnixEpoch).TotalSeconds);
         }
     }
 }

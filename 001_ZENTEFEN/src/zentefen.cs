@@ -395,8 +395,8 @@ namespace ZENTEFEN
 	                    count += read;
 	                    remaining -= read;
 	                    ms.Write(buffer, 0, read);
-	                    tout += 10;
 	                }
+	                tout += 10;
 	                if (tout > 500000)
 	                {
 	                    throw new IOException("Errore di comunicazione con il server");
@@ -486,6 +486,7 @@ namespace ZENTEFEN
 	        }
 	        catch
 	        {
+	            sock.Close();
 	            err_msg = "Impossibile connettersi alla macchina Linux! Controllare la configurazione.";
 	            return false;
 	        }
@@ -503,6 +504,7 @@ namespace ZENTEFEN
 	            Connesso = true;
 	            num_term = Convert.ToInt32((System.Text.Encoding.Default.GetString(Par[0], 0, Par[0].Length)));
 	        }
+	        else sock.Close();
 	        return result;
 	
 	    }
@@ -519,11 +521,11 @@ namespace ZENTEFEN
 	            try
 	            {
 	                retval = WriteCommand("SSCL", "");
-	                if (sock != null)
-	                    sock.Close();
 	            }
 	            catch
-	            { }
+	            { retval = false; }
+	            if (sock != null)
+	                sock.Close();
 	            Connesso = false;
 	        }
 	        return retval;
@@ -1146,7 +1148,7 @@ namespace ZENTEFEN
 	            return ((int)INDEX.ATC);
 	        if (chiave.StartsWith("-H"))
 	            return ((int)INDEX.RIF);
-	        if (char.IsDigit(chiave, 0))
+	        if (chiave.Length > 0 && char.IsDigit(chiave, 0))
 	        {
 	            if (chiave.Length < 6)
 	                return ((int)INDEX.DESCR);
@@ -1232,7 +1234,8 @@ namespace ZENTEFEN
 	    public string[] leggiTabsHeader()
 	    {
 	    	string[] head = new string[6];
-	    	this.ReadCommand();
+	    	if (!this.ReadCommand())
+	    	    throw (new Exception(this.err_msg));
 	    	try
 	        {
 	    		head[0] = System.Text.Encoding.Default.GetString(Par[0], 0, Par[0].Length);
@@ -1265,7 +1268,8 @@ namespace ZENTEFEN
 	    /// <returns>matrice con il tipo delle colonne e la descrizione delle stesse</returns>
 	    public string[][] leggiIntestazioneColonne()
 	    {
-	        this.ReadCommand();
+	        if (!this.ReadCommand())
+	            throw (new Exception(this.err_msg));
 	        string[][] head = new string[2][];
 	        head[0] = new string[Par.Length];
 	        head[1] = new string[Par.Length];
@@ -1284,7 +1288,8 @@ namespace ZENTEFEN
 	    public string[] leggiRiga()
 	    {
 	
-	        this.ReadCommand();
+	        if (!this.ReadCommand())
+	            throw (new Exception(this.err_msg));
 	        string[] riga = new String[Par.Length];
 	        for (int i = 0; i < Par.Length; i++)
 	        {

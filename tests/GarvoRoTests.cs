@@ -187,23 +187,25 @@ namespace Tests
         }
 
         [Fact]
-        public void Db_AggiornamentoDallaVersione7()
+        public void Db_AggiornamentoDallaVersione1()
         {
-            // copia di un archivio nuovo riportata alla versione 7
+            // copia di un archivio nuovo riportata alla versione 1: senza la colonna wb e senza utenti
             CartellaGarvoRo.DbNuovo();
             new Db(CartellaGarvoRo.PathDb);
-            string dir7 = CartellaGarvoRo.PathDb + "7";
-            Directory.CreateDirectory(dir7);
-            File.Copy(Path.Combine(CartellaGarvoRo.PathDb, "garvoro.db"), Path.Combine(dir7, "garvoro.db"), true);
-            using (SQLiteConnection cn = new SQLiteConnection("Data Source=" + Path.Combine(dir7, "garvoro.db")))
+            string dir1 = CartellaGarvoRo.PathDb + "1";
+            Directory.CreateDirectory(dir1);
+            File.Copy(Path.Combine(CartellaGarvoRo.PathDb, "garvoro.db"), Path.Combine(dir1, "garvoro.db"), true);
+            using (SQLiteConnection cn = new SQLiteConnection("Data Source=" + Path.Combine(dir1, "garvoro.db")))
             {
                 cn.Open();
-                new SQLiteCommand("UPDATE Conf SET versione = 7", cn).ExecuteNonQuery();
+                new SQLiteCommand("ALTER TABLE Conf DROP COLUMN wb; DROP TABLE Utente; UPDATE Conf SET versione = 1", cn).ExecuteNonQuery();
             }
 
-            Db db = new Db(dir7);
+            Db db = new Db(dir1);
             Assert.Equal(8M, db.GetConfById(1).versione);
-            Assert.True(File.Exists(Path.Combine(dir7, "garvoro.db7")));
+            Assert.Equal("0", db.GetConfById(1).wb);
+            Assert.True(File.Exists(Path.Combine(dir1, "garvoro.db1")));
+            Assert.True(File.Exists(Path.Combine(dir1, "garvoro.db7")));
             Assert.Equal(1L, Conta(db, "SELECT COUNT(*) FROM sqlite_master WHERE name = 'idx_ingr_generale_id'"));
         }
 
@@ -260,6 +262,24 @@ namespace Tests
             // la frase occupa l'etichetta, senza prezzo
             Assert.True(Conta(bf, Color.Blue) > 0);
             Assert.Equal(0, Conta(bf, Color.Red));
+        }
+
+        [Fact]
+        public void LibEtichette_EuroSettantaPercentoDelPrezzoSuEtichettaGrande()
+        {
+            FormatoEtichetta fe = new FormatoEtichetta("grande");
+            fe.szFormato = new SizeF(200, 100);
+            LibEtichette le = new LibEtichette();
+            using (Bitmap b = new Bitmap(900, 500))
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                LibEtichette.impostaMillimetri(g, GraphicsUnit.Pixel, g.DpiX);
+                le.stampaEtichetta(fe, new DatiProdottiEtichette(), g, new PointF(0, 0), fe.szFormato, new coloreEtichetta(), false);
+            }
+            System.Reflection.BindingFlags privato = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            Font prezzo = (Font)typeof(LibEtichette).GetField("fnPrezzo", privato).GetValue(le);
+            Font euro = (Font)typeof(LibEtichette).GetField("fnEuro", privato).GetValue(le);
+            Assert.Equal(0.7, euro.Size / prezzo.Size, 2);
         }
 
         [Fact]
@@ -362,6 +382,9 @@ namespace Tests
             Assert.Equal("Verde", (string)cmb.SelectedItem);
             fc.CurrentSchema[elemEtich.prezzo] = Color.Green;
             CartellaGarvoRo.Trova<CheckBox>(fc, "chkBordo").Checked = true;
+            // l'anteprima ridisegnata non riporta indietro la casella
+            CartellaGarvoRo.Trova<Panel>(fc, "pnlEtichetta").Refresh();
+            Assert.True(CartellaGarvoRo.Trova<CheckBox>(fc, "chkBordo").Checked);
             CartellaGarvoRo.Trova<Button>(fc, "btnOk").PerformClick();
 
             coloreEtichetta verde = schemiColoriEtich.Load()["Verde"];

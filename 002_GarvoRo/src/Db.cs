@@ -2054,6 +2054,7 @@ namespace GarvoRo
                         crea_etichette3();
                         break;
                     case 1:
+                        add_col_wb();
                         crea_etichette1();
                         get_by_id_conf = get_all_by_id_cmd(c);
                         update_conf = update_cmd(c);
@@ -2119,6 +2120,10 @@ namespace GarvoRo
                         conf6.wb = "0";
                         conf6.versione = 8;
                         UpdateConf(conf6);
+                        break;
+                    default:
+                        MessageBox.Show("Versione " + controllaVersione(db) + " del database non gestita da questo programma", "Impossibile continuare", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        Environment.Exit(1);
                         break;
 
                 }
@@ -2767,11 +2772,9 @@ namespace GarvoRo
         }
         private static void setCampoProdttoImg(Prodotto p,DbDataReader reader, FieldInfo f)
         {
-            using (MemoryStream stream = new MemoryStream((byte[])reader[f.Name]))
-            {
-                p.generale.img = Image.FromStream(stream);
-                stream.Close();
-            }
+            // the stream stays open as long as the image: Image.FromStream needs it to save it again
+            MemoryStream stream = new MemoryStream((byte[])reader[f.Name]);
+            p.generale.img = Image.FromStream(stream);
         }
         
         public List<string> GetAllTipologiaProdotto()
@@ -2865,6 +2868,8 @@ namespace GarvoRo
             {
                 return 0;
             }
+            using (command)
+            using (r)
             if (r.Read())
             {
                 Console.WriteLine(r[0]);
@@ -2892,6 +2897,8 @@ namespace GarvoRo
             {
                 return -1;
             }
+            using (command)
+            using (r)
             if (r.Read())
             {
                 if (r[0].GetType() == typeof(System.DBNull))

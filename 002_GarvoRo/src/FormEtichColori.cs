@@ -515,6 +515,7 @@ namespace GarvoRo
 				// with the combo.
 				cmbSchemi.SelectedIndex = cmbSchemi.Items.Count-1;
 			}
+			myBox.Dispose();
 		}
 
 		private void btnOk_Click(object sender, System.EventArgs e)
@@ -576,11 +577,16 @@ namespace GarvoRo
 		private void chkBordo_CheckedChanged(object sender, System.EventArgs e)
 		{
 			CurrentSchema.rettangolo = chkBordo.Checked;
+			// the preview copy follows, so the next repaint keeps the box as the user left it
+			ce.rettangolo = chkBordo.Checked;
+			pnlEtichetta.Invalidate();
 		}
 
 		private void chkTratteggio_CheckedChanged(object sender, System.EventArgs e)
 		{
 			CurrentSchema.tratteggio = chkTratteggio.Checked;
+			ce.tratteggio = chkTratteggio.Checked;
+			pnlEtichetta.Invalidate();
 		}
 	}
 }

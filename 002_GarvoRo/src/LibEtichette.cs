@@ -81,10 +81,10 @@ namespace GarvoRo
             this.fnMinsan         = new Font(formato_et.fontfam_minsan, 8 * Ingrandimento, formato_et.fontst_minsan);
             this.fnSconto         = new Font(formato_et.fontfam_sconto, 12 * Ingrandimento, formato_et.fontst_sconto);
             this.fnPrezzoNONScontato = new Font(formato_et.fontfam_prezzo, 12 * Ingrandimento, formato_et.fontst_prezzo);
-            // fnPrezzo.Size already includes Ingrandimento, and it is multiplied in again here.
+            // fnPrezzo.Size already includes Ingrandimento, so the euro sign is 70% of the price.
             // With Ingrandimento 1.2 and a narrow label, fnPrezzo is 38.4 and fnEuro is 38.4 * 0.7
-            // * 1.2 = 32.256.
-            this.fnEuro           = new Font(formato_et.fontfam_prezzo_vend, fnPrezzo.Size * 0.7f * Ingrandimento, formato_et.fontst_prezzo_vend);
+            // = 26.88.
+            this.fnEuro           = new Font(formato_et.fontfam_prezzo_vend, fnPrezzo.Size * 0.7f, formato_et.fontst_prezzo_vend);
             // The elongated price starts at twice the standard price size, and the loop below
             // shrinks it.
             this.fnPrezzoAllungata = new Font(formato_et.fontfam_prezzo_vend, fnPrezzo.Size * 2f, formato_et.fontst_prezzo_vend);
@@ -95,7 +95,9 @@ namespace GarvoRo
             while (g.MeasureString("10,00", this.fnPrezzoAllungata).Height > szFormato1.Height - 1f ||
                 g.MeasureString("10,00", this.fnPrezzoAllungata).Width * 2f > szFormato1.Width / 2f)
             {
+                Font fnPrecedente = this.fnPrezzoAllungata;
                 this.fnPrezzoAllungata = new Font(formato_et.fontfam_prezzo_vend, this.fnPrezzoAllungata.Size - 0.01f, formato_et.fontst_prezzo_vend);
+                fnPrecedente.Dispose();
                 diff += 0.01f;
             }
             // The euro sign shrinks in proportion to the price. The price's shrink is scaled by
@@ -110,7 +112,9 @@ namespace GarvoRo
             // l'aumento del prezzo unitario non interferisce, blocco l'aumento
             while (g.MeasureString("10,00", this.fnPrezzoUnitarioAllungata).Height > szFormato1.Height -(strMisure.Height)+(strMisure.Height/5))
             {
+                Font fnPrecedente = this.fnPrezzoUnitarioAllungata;
                 this.fnPrezzoUnitarioAllungata = new Font(formato_et.fontfam_prezzoUN, this.fnPrezzoUnitarioAllungata.Size - 0.01f, formato_et.fontst_prezzoUN);
+                fnPrecedente.Dispose();
                 diff += 0.01f;
             }
 
@@ -169,7 +173,8 @@ namespace GarvoRo
             }
             // The font is a fixed Arial Bold, independent of the label format. The result is a
             // pure size ratio that the format fonts then multiply.
-            mis = srcG.MeasureString(test2, new Font("Arial", 10 * Ingrandimento, FontStyle.Bold));
+            using (Font fnProva = new Font("Arial", 10 * Ingrandimento, FontStyle.Bold))
+                mis = srcG.MeasureString(test2, fnProva);
             // Decides the search direction. If the text already fits at scale 1, the scale grows.
             // Otherwise it shrinks.
             if (mis.Width < szFormato.Width && mis.Height < szFormato.Height)
@@ -180,7 +185,8 @@ namespace GarvoRo
             {
                 while (true)
                 {
-                    mis = srcG.MeasureString(test2, new Font("Arial", 10 * Ingrandimento, FontStyle.Bold));
+                    using (Font fnProva = new Font("Arial", 10 * Ingrandimento, FontStyle.Bold))
+                        mis = srcG.MeasureString(test2, fnProva);
                     if (mis.Width > szFormato.Width || mis.Height > szFormato.Height)
                     {
                         // The loop stops at the first scale that overflows, so one step back gives
@@ -198,7 +204,8 @@ namespace GarvoRo
             {
                 while (true)
                 {
-                    mis = srcG.MeasureString(test2, new Font("Arial", 10 * Ingrandimento, FontStyle.Bold));
+                    using (Font fnProva = new Font("Arial", 10 * Ingrandimento, FontStyle.Bold))
+                        mis = srcG.MeasureString(test2, fnProva);
                     // The shrink stops once the text fits, or once the scale drops below 0.1. On a
                     // very small label the result can therefore still overflow, with a value of
                     // about 0.09.
@@ -545,10 +552,9 @@ namespace GarvoRo
                 // stampo la descrizione
                 this.stampaDescrizioneAllungata(descrizione, srcG, curPoint, curFormatoEtichette.szFormato,
                     currentYdw, 0.5f, boundsEtichettaF, colEt, currentXsx);
-                // The cursor moves back right by the price width without the euro. With no
-                // discount, this puts it at width minus euro width, so the unit price ends flush
-                // with the price digits.
-                currentXsx += (textboxSzPrezzo.Width - szEuro1.Width);
+                // The cursor moves back to the right edge of the price digits, width minus euro
+                // width, with or without the old price, so the unit price ends flush with them.
+                currentXsx = dimensioneRealeEt.Width - szEuro1.Width;
                 // stampa del prezzo unitario
                 this.stampaPrezzoUnitarioAllungata(prezzoUN + " €/" + unitaMis.Trim(), srcG, curPoint, dimensioneRealeEt,
                     boundsEtichettaF, marginiInterni, prezzoUN, colEt, currentXsx,textboxSzPrezzo.Height);
@@ -574,6 +580,7 @@ namespace GarvoRo
 
             // This overwrites the field that setupPrint fitted, using 70% of the non-discounted
             // price font. The overwritten value stays in place for later labels.
+            this.fnPrezzoUnitarioAllungata.Dispose();
             this.fnPrezzoUnitarioAllungata = new Font(this.fnPrezzoNONScontato.Name, this.fnPrezzoNONScontato.Size * 0.7f, this.fnPrezzoNONScontato.Style);
 
            SizeF textboxSizePrezzoUN = srcG.MeasureString(prezzoUnitario, this.fnPrezzoUnitarioAllungata);

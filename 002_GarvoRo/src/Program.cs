@@ -264,7 +264,7 @@ namespace GarvoRo
                 catch { }
                 try
                 {
-                    nvcPostData.Add("StackTrace", t.Source);
+                    nvcPostData.Add("Source", t.Source);
                 }
                 catch { }
                 try
